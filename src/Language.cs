@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -237,5 +238,10 @@ public struct LanguageWrapper
         public string yes;
         public string notifications_alert3;
         public string notifications_alert4;
+
+        /// <summary>
+        /// Each category's name in this language, keyed by the category's "category" id.
+        /// </summary>
+        public Dictionary<string, string> categories;
     }
 }

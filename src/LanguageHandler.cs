@@ -260,6 +260,13 @@ public class LanguageHandler {
 			wrapper.languages[i].notifications_alert1 = strings["notifications-alert-1"];
 			wrapper.languages[i].notifications_alert3 = strings["notifications-alert-3"];
 			wrapper.languages[i].notifications_alert4 = strings["notifications-alert-4"];
+
+			// The table also holds one entry per category, keyed by the category id.
+			wrapper.languages[i].categories = new Dictionary<string, string>();
+			foreach (Dictionary<string, object> category in GameData.m_catagories) {
+				string id = category["category"].ToString();
+				wrapper.languages[i].categories[id] = strings[id];
+			}
 		}
 		
 		

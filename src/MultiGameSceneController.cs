@@ -113,7 +113,7 @@ public class MultiGameSceneController : MonoBehaviour
         GetComponent<AudioSource>().Play();
 
         // In any mode other than these two, no scene is loaded.
-        if (GameData.m_mode == Secret.GameMode.Unlimited)
+        if (GameData.m_mode == Secret.GameMode.Infinite)
             Application.LoadLevel("MainScene");
         else if (GameData.m_mode == Secret.GameMode.Progression)
             Application.LoadLevel("MapScene");

@@ -926,7 +926,7 @@ namespace Secret
 
 
 
-            if (GameData.m_mode == GameMode.Competition)
+            if (GameData.m_mode == GameMode.Infinite)
             {
                 if (GameData.m_diff == Difficulty.Easy)
                 {
