@@ -15,7 +15,7 @@ public class AdmobController : MonoBehaviour
     // Which reward a watched video grants (see GameSceneController.WatchTimerVideoBtn).
     public int RewardType;
 
-    private BannerView bannerView;
+    public BannerView bannerView;
 
     void Awake()
     {

@@ -60,7 +60,7 @@ public class GameSceneController : MonoBehaviour
         m_progressionLevelCompletePanel.gameObject.SetActive (false);
         m_progressionCompletePanel.gameObject.SetActive (false);
         m_RewardTimerVideoPanel.gameObject.SetActive (false);
-        m_RewardTimerVideoPanel.gameObject.SetActive (false);
+        m_RewardTimerCompletePanel.gameObject.SetActive (false);
         m_RewardVideohintPanel.gameObject.SetActive (false);
         m_RewardVideohintCompletePanel.gameObject.SetActive (false);
         m_RateMyAppPanel.gameObject.SetActive (false);

@@ -32,6 +32,8 @@ namespace UnityEngine
         internal static float deltaTime;
         public static int frameCount { get; private set; }
         public static string loadedScene { get; private set; }
+        /// <summary>The objects of the scene, in the order they were made.</summary>
+        public static IReadOnlyList<GameObject> sceneObjects => objects;
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -331,6 +333,13 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c)) return c;
             if (typeof(MonoBehaviour).IsAssignableFrom(type) || type.IsAbstract || destroyed) return null;
             return AddComponent(type);
+        }
+
+        /// <summary>Finds a component without adding one.</summary>
+        public bool TryGetComponent<T>(out T component) where T : Component
+        {
+            component = components.Find(c => c is T) as T;
+            return component != null;
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
