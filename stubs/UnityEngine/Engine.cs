@@ -313,14 +313,14 @@ namespace UnityEngine
         /// <summary>Runs Awake / OnEnable or OnDisable down the part of the hierarchy that changed.</summary>
         internal void ActivationChanged(bool now)
         {
-            if (!m_active) return;
             foreach (Component c in components.ToArray())
                 if (c is Behaviour b)
                 {
                     if (now) b.Activate();
                     else b.Deactivate();
                 }
-            foreach (Transform child in transform.children.ToArray()) child.gameObject.ActivationChanged(now);
+            foreach (Transform child in transform.children.ToArray())
+                if (child.gameObject.m_active) child.gameObject.ActivationChanged(now);
         }
 
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
