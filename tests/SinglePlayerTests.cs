@@ -43,6 +43,16 @@ public class SinglePlayerTests
         Assert.Equal("MapScene", Engine.loadedScene);
     }
 
+    /// <summary>Plays the saved stage of the first category from the map's Play button.</summary>
+    static void OpenStage(int stage)
+    {
+        Host.Save(() => GameData.currentLevel[0] = stage);
+        Host.Start();
+        OpenMap();
+        Host.Find<MapSceneController>().OnClickPlayBtn();
+        Engine.Run(0.1f);
+    }
+
     /// <summary>The screen point of a cell's centre: the board stands at (160, 340) on the canvas.</summary>
     static Vector2 Cell(int row, int column) { return new Vector2(160 + 50 + column * 66, 340 + 50 + row * 66); }
 
@@ -169,11 +179,7 @@ public class SinglePlayerTests
     [Fact]
     public void FinishingAProgressionStageSavesTheNextOneAndTheLastCompletesTheCategory()
     {
-        Host.Save(() => GameData.currentLevel[0] = 3);
-        Host.Start();
-        OpenMap();
-        Host.Find<MapSceneController>().OnClickPlayBtn();
-        Engine.Run(0.1f);
+        OpenStage(3);
         Assert.Equal(3, GameData.m_levelIndex);
         Assert.Equal(9, Words.Length);
 
@@ -232,11 +238,7 @@ public class SinglePlayerTests
     [Fact]
     public void ProgressionCountsDownAndAWatchedVideoGivesThirtySeconds()
     {
-        Host.Save(() => GameData.currentLevel[0] = 4);
-        Host.Start();
-        OpenMap();
-        Host.Find<MapSceneController>().OnClickPlayBtn();
-        Engine.Run(0.1f);
+        OpenStage(4);
         Text clock = Host.Object("Canvas/TimerText").GetComponent<Text>();
         Assert.Equal("3:30", clock.text);
 
