@@ -34,7 +34,7 @@ public class MainSceneController : MonoBehaviour
 
 
 	public void DrawSymbolPlay(){
-
+		m_symbol.GetComponent<Symbol>().DrawSymbolPlay();
 	}
 
 	public void OnClickLockedCloseDlg(){

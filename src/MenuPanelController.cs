@@ -27,8 +27,7 @@ public class MenuPanelController : MonoBehaviour
 	private bool MenuPanelCreateFlag = false;
 	
 	/// <summary>
-	/// Nothing in this class fills these arrays, so every slot is null until they are filled
-	/// elsewhere.
+	/// Filled from Resources each time InitMenuPanel starts: the sound and timer icon sheets.
 	/// </summary>
 	private Sprite[] array_Sprite1 = new Sprite[500];
 	private Sprite[] array_Sprite2 = new Sprite[500];
@@ -43,6 +42,8 @@ public class MenuPanelController : MonoBehaviour
 	
 	// Menu Panel Init Function
 	void InitMenuPanel(){
+		array_Sprite1 = Resources.LoadAll<Sprite>("w1600/ad-assets");
+		array_Sprite2 = Resources.LoadAll<Sprite>("w1600/hint");
 	
 		// Looked up on every enable; OnMenuBtnClick reads its AudioSource, so a scene without an
 		// object named "Main Camera" fails there.
