@@ -139,7 +139,7 @@ public class MultiGameSceneController : MonoBehaviour
         {
             if (m_exitDlg.gameObject.activeSelf)
             {
-                OnClickExitDlgCloseBtn();
+                OnClickExitCloseBtn();
             }
             else if (m_menuPanel.GetComponent<MenuPanelController>().m_LangDlg.activeSelf)
             {

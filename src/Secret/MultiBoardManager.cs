@@ -432,8 +432,8 @@ namespace Secret
             }
            
             // m_correctNum counts both players' finds. The round completes once every recommended
-            // word is found, not just the 9 on display.
-            if (m_correctNum == m_recommendedWord.Length) {
+            // word is found, not just the 9 on display, and only on that find, not on a later miss.
+            if (k < m_recommendedWord.Length && m_correctNum == m_recommendedWord.Length) {
                 // complete
                 GameData.OldLevel = GameData.multiLevel;
                 // Each level counter advances by its finds plus one. Finishing 5-4 adds 6 and 5.
