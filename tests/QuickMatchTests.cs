@@ -11,8 +11,7 @@ public class QuickMatchTests
 {
     public QuickMatchTests() { Host.Fresh(); }
 
-    static readonly int[] rowStep = { 1, 1, 0, -1, -1, -1, 0, 1 };
-    static readonly int[] columnStep = { 0, 1, 1, 1, 0, -1, -1, -1 };
+    static readonly int[] rowStep = WordPlaceModuleTests.rowStep, columnStep = WordPlaceModuleTests.columnStep;
     static readonly Color guestColor = new Color(20f / 255, 140f / 255, 200f / 255);
     const string board = "Canvas/GamePanel/Board";
 

@@ -15,8 +15,7 @@ public class SinglePlayerTests
         UnityEngine.Random.InitState(7);
     }
 
-    static readonly int[] rowStep = { 1, 1, 0, -1, -1, -1, 0, 1 };
-    static readonly int[] columnStep = { 0, 1, 1, 1, 0, -1, -1, -1 };
+    static readonly int[] rowStep = WordPlaceModuleTests.rowStep, columnStep = WordPlaceModuleTests.columnStep;
 
     static MainSceneController Main => Host.Find<MainSceneController>();
     static DlgPanelController Dialog => Host.Find<DlgPanelController>();

@@ -5,8 +5,8 @@ using Xunit;
 public class WordPlaceModuleTests
 {
     // The row and column steps of the eight directions, as WordPlaceModule records them.
-    static readonly int[] rowStep = { 1, 1, 0, -1, -1, -1, 0, 1 };
-    static readonly int[] columnStep = { 0, 1, 1, 1, 0, -1, -1, -1 };
+    internal static readonly int[] rowStep = { 1, 1, 0, -1, -1, -1, 0, 1 };
+    internal static readonly int[] columnStep = { 0, 1, 1, 1, 0, -1, -1, -1 };
 
     /// <summary>Checks that every chosen word stands at its recorded cell and direction.</summary>
     internal static void AssertPlaced(int[][] board, string[] words, int[] positions)
