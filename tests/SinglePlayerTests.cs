@@ -240,6 +240,7 @@ public class SinglePlayerTests
         OpenStage(4);
         Text clock = Host.Object("Canvas/TimerText").GetComponent<Text>();
         Assert.Equal("3:30", clock.text);
+        Assert.False(Active("RewardTimerCompletePanel"));
 
         Engine.Run(209.5f);
         Assert.Equal("01", clock.text);
