@@ -125,8 +125,6 @@ namespace UnityEngine
         AnimationClip playing;
         float clipTime;
 
-        public bool isPlaying => playing != null;
-
         public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
 
         public bool Play(string animation)
@@ -184,8 +182,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        /// <summary>How many times Play was called while the source was enabled.</summary>
-        public int playCount;
-        public void Play() { if (enabled) playCount++; }
+        /// <summary>No sound is played here (and no clip is shipped).</summary>
+        public void Play() { }
     }
 }

@@ -59,8 +59,6 @@ namespace UnityEngine
             p?.children.Add(this);
         }
 
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.children.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             if (m_parent == null) return;
