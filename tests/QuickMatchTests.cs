@@ -92,14 +92,14 @@ public class QuickMatchTests
         Match();
         int guestLevel = GameData.multiLevel2;
 
-        // The first wait is 6 to 12.5 s at these levels, and two finds take at least 18 s.
+        // The first wait is 6 to 12.5 s at these levels; the guest takes the last word left.
         Engine.Run(5f);
         Assert.Equal(0, GuestLines());
+        for (int w = 0; w < 8; w++) Drag(w);
         for (int i = 0; i < 240 && GuestLines() == 0; i++) Engine.Frame();
         Assert.Equal(1, GuestLines());
-        Assert.Contains(Host.Text(board + "/UpText2"), WordPlaceModule.GetSelectedWords().Take(8));
+        Assert.Equal(WordPlaceModule.GetSelectedWords()[8], Host.Text(board + "/UpText2"));
 
-        DragAll();
         Drag(0);
         Engine.Run(1.1f);
 
@@ -116,6 +116,33 @@ public class QuickMatchTests
 
         GameData.ReadSaveData();
         Assert.Equal((1, 15), (GameData.winCount, GameData.multiLevel));
+    }
+
+    [Fact]
+    public void OnlyTheFingerThatPressedSubmitsItsSelectionWhichStaysOnTheBoardThroughAGuestFind()
+    {
+        UnityEngine.Random.InitState(6);
+        Match();
+        MultiBoardManager manager = Host.Find<MultiBoardManager>();
+        Text selection = Host.Object(board + "/Text").GetComponent<Text>();
+        string[] words = WordPlaceModule.GetSelectedWords();
+        manager.OnPointerUp(new PointerEventData { position = Cell(0, 0), pointerId = 1 });
+
+        // Down-left from row 1 across two columns but one row: the end cell stays on the board.
+        manager.OnPointerDown(new PointerEventData { position = Cell(1, 5), pointerId = 1 });
+        manager.OnDrag(new PointerEventData { position = Cell(1, 5) - new Vector2(33 + 110, 33 + 65), pointerId = 1 });
+        Assert.Equal(2, selection.text.Length);
+        manager.OnPointerUp(new PointerEventData { pointerId = 1 });
+
+        int p = WordPlaceModule.GetWordPosition()[0], steps = words[0].Replace(" ", "").Length - 1;
+        manager.OnPointerDown(new PointerEventData { position = Cell(p / 8 / 11, p / 8 % 11), pointerId = 1 });
+        manager.OnDrag(new PointerEventData { position = Cell(p / 8 / 11 + rowStep[p % 8] * steps, p / 8 % 11 + columnStep[p % 8] * steps), pointerId = 1 });
+        manager.OnPointerUp(new PointerEventData { pointerId = 2 });
+        Assert.Equal("", Host.Text(board + "/UpText"));
+        for (int i = 0; i < 400 && GuestLines() == 0; i++) Engine.Frame();
+        Assert.NotEqual(words[0], Host.Text(board + "/UpText2"));
+        manager.OnPointerUp(new PointerEventData { pointerId = 1 });
+        Assert.Equal(words[0], Host.Text(board + "/UpText"));
     }
 
     [Fact]

@@ -232,6 +232,10 @@ public class SinglePlayerTests
         Assert.False(Active("RewardVideohintCompletePanel"));
         Assert.Equal(2, GameData.hintCount);
         Assert.Equal("2", Board.m_textHintCount.GetComponent<Text>().text);
+
+        Board.ShowHint();
+        Assert.Equal(1, GameData.hintCount);
+        Assert.Equal(new Vector3(17 + Span(8).first.Item2 * 66 + 33, 17 + Span(8).first.Item1 * 66 + 33, 0), hint.localPosition);
     }
 
     [Fact]
@@ -384,6 +388,14 @@ public class SinglePlayerTests
                 letters.GetChild((5 + rowStep[dir] * h) * 11 + 5 + columnStep[dir] * h).GetComponent<Text>().text)), selection.text);
             Board.OnPointerUp(e);
         }
+
+        // Down-left from row 1 across two columns but one row: the end cell stays on the board.
+        var edge = new PointerEventData { pointerId = 1, position = Cell(1, 5) };
+        Board.OnPointerDown(edge);
+        edge.position = Cell(1, 5) - new Vector2(33 + 110, 33 + 65);
+        Board.OnDrag(edge);
+        Assert.Equal(letters.GetChild(11 + 5).GetComponent<Text>().text + letters.GetChild(4).GetComponent<Text>().text, selection.text);
+        Board.OnPointerUp(edge);
     }
 
     [Fact]

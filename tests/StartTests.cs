@@ -58,6 +58,21 @@ public class StartTests
     }
 
     [Fact]
+    public void AStringTableEndsWithAnyWhitespaceAfterItsLastStringAndMayBeEmpty()
+    {
+        string dir = Directory.CreateDirectory(Path.Combine(System.AppContext.BaseDirectory, "Resources", "tests")).FullName;
+        string entries = "<plist>\n  <dict>\n    <key>play</key>\n    <string>Play</string>\n    <key>you</key>\n    <string>You</string>";
+
+        foreach (string tail in new[] { "\n  ", "" })
+        {
+            File.WriteAllText(Path.Combine(dir, "strings.xml"), entries + tail + "</dict>\n</plist>\n");
+            Assert.Equal(new Dictionary<string, string> { { "play", "Play" }, { "you", "You" } }, JsonReader.GetDictionaryFromJson("tests/strings"));
+        }
+        File.WriteAllText(Path.Combine(dir, "strings.xml"), "<dict>\n</dict>\n");
+        Assert.Empty(JsonReader.GetDictionaryFromJson("tests/strings"));
+    }
+
+    [Fact]
     public void EveryWordListFillsTheLargestBoards()
     {
         foreach (string lang in new[] { "eng", "fr", "es" })

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Secret;
 using Xunit;
 
@@ -37,5 +38,19 @@ public class WordPlaceModuleTests
         Assert.All(words, w => Assert.Contains(w, list));
         AssertPlaced(board, words, WordPlaceModule.GetWordPosition());
         Assert.All(board, row => Assert.All(row, c => Assert.InRange(c, 'A', 'Z')));
+    }
+
+    [Fact]
+    public void AWordAsLongAsTheBoardSideIsPlacedFromEdgeToEdge()
+    {
+        WordPlaceModule.Initialize(new List<object> { "ABCDE", "XY" });
+        int[][] board = new int[5][];
+        for (int i = 0; i < board.Length; i++) board[i] = new int[5];
+
+        WordPlaceModule.Place(board, 2);
+
+        string[] words = WordPlaceModule.GetSelectedWords();
+        Assert.Equal(new[] { "ABCDE", "XY" }, words.OrderBy(w => w));
+        AssertPlaced(board, words, WordPlaceModule.GetWordPosition());
     }
 }

@@ -111,7 +111,7 @@ namespace Secret
         public void OnPointerUp(PointerEventData eventData)
         {
 
-            if (m_pointerId != -1000)
+            if (m_pointerId == eventData.pointerId)
             {
                 m_pointerId = -1000;
                 RemoveWord(m_selString);
@@ -240,7 +240,7 @@ namespace Secret
             else if (angle > Mathf.PI * 7f / 6f && angle <= Mathf.PI * 4f / 3f)
             {
                 direction = 5;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-maxdiff, -maxdiff)))
+                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-maxdiff - 1, -maxdiff - 1)))
                 {
                     return m_startGridPosition + new GridPosition(-maxdiff - 1, -maxdiff - 1);
                 }
@@ -574,8 +574,8 @@ namespace Secret
         }
 
         /// <summary>
-        /// Builds x and y position curves with keyframes every dt seconds and makes sure the target
-        /// has an Animation component.
+        /// Builds x and y position curves with keyframes every dt seconds and plays them on the
+        /// target's Animation component, adding one if needed.
         /// </summary>
         void WindAnimation(Transform target, Vector2[] position, float dt)
         {
@@ -584,6 +584,7 @@ namespace Secret
             target_properties[0] = "localPosition.x";
             target_properties[1] = "localPosition.y";
             AnimationClip clip = new AnimationClip();
+            clip.legacy = true;
 
             AnimationCurve[] curve = new AnimationCurve[3];
             Keyframe[][] keyframe = new Keyframe[2][];
@@ -611,6 +612,8 @@ namespace Secret
             {
                 target.gameObject.AddComponent<Animation>();
             }
+            target.GetComponent<Animation>().AddClip(clip, "anim");
+            target.GetComponent<Animation>().Play("anim");
         }
 
         void ScaleAnimation(Transform target, Vector2[] scale, float dt)
@@ -620,6 +623,7 @@ namespace Secret
             target_properties[0] = "localScale.x";
             target_properties[1] = "localScale.y";
             AnimationClip clip = new AnimationClip();
+            clip.legacy = true;
 
             AnimationCurve[] curve = new AnimationCurve[2];
             Keyframe[][] keyframe = new Keyframe[2][];
@@ -645,6 +649,8 @@ namespace Secret
             {
                 target.gameObject.AddComponent<Animation>();
             }
+            target.GetComponent<Animation>().AddClip(clip, "scale");
+            target.GetComponent<Animation>().Play("scale");
         }
 
         /// <summary>
@@ -845,7 +851,7 @@ namespace Secret
                 // times; if all tries fail, no hint is used up.
                 while (count++ < 100)
                 {
-                    int windex = Random.Range(0, m_recommendedWord.Length - 1);
+                    int windex = Random.Range(0, m_recommendedWord.Length);
 
                     if (m_wordState[windex] == 1)
                     {

@@ -16,16 +16,16 @@ public static class JsonReader
 		string contents = (Resources.Load(json) as TextAsset).text;
 		
 		// Only the text between the first dict open tag and the first dict close tag is parsed.
-		int start = contents.IndexOf("<dict>");
+		int start = contents.IndexOf("<dict>") + 6;
 		contents = contents.Substring(start, contents.IndexOf("</dict>")-start) ;
 		// Each pass takes the first key and the first string left, so every key must be followed
-		// by its own string.
-		while(contents != string.Empty)
+		// by its own string; whitespace alone ends the loop.
+		while(contents.Trim() != string.Empty)
 		{	
 			// A duplicate key throws from Dictionary.Add.
 			dict.Add(GetString(contents, "key"), GetString(contents, "string"));
 			//skip to the next string
-			contents = contents.Substring(contents.IndexOf("</string>")+10);
+			contents = contents.Substring(contents.IndexOf("</string>")+9);
 		}
 		
 		return dict;

@@ -42,13 +42,14 @@ namespace Secret
         int[] m_wordState;
         string m_selString;
         float m_selfTime;
+        float m_intervalTime;
         int m_diffLevel;
         int m_you_find_count, m_guest_find_count;
 
         public void OnPointerDown(PointerEventData eventData) 
         {
             Vector2 position = GetRelativePosition(eventData.position);
-            if (m_pointerId == -1 && IsInsideBoarder(position)) {
+            if (m_pointerId == -1000 && IsInsideBoarder(position)) {
                 m_pointerId = eventData.pointerId;
                 m_startGridPosition = GetGridPosition(position);
                 m_endGridPosition = new GridPosition(-1, -1);
@@ -84,8 +85,10 @@ namespace Secret
 
         public void OnPointerUp(PointerEventData eventData)
         {
-            m_pointerId = -1;
-            RemoveWord(m_selString, true);
+            if (m_pointerId == eventData.pointerId) {
+                m_pointerId = -1000;
+                RemoveWord(m_selString, true);
+            }
         }
 
         float GetAngle(float x, float y)
@@ -165,9 +168,7 @@ namespace Secret
             }
             else if (angle > 210f * Mathf.Deg2Rad && angle <= 240f * Mathf.Deg2Rad) {
                 direction = 5;
-                // The bounds test uses (-more,-more) but the returned cell is one further out. A
-                // start near the edge can therefore yield an end one cell outside the grid.
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-more, -more)))
+                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-more-1, -more-1)))
                     return m_startGridPosition + new GridPosition(-more-1, -more-1);
                 else
                     return m_startGridPosition + new GridPosition(-less-1, -less-1);
@@ -463,6 +464,7 @@ namespace Secret
         {
             string[] relativePath = new string[] { "localPosition.x", "localPosition.y" };
             AnimationClip clip = new AnimationClip();
+            clip.legacy = true;
             AnimationCurve[] curve = new AnimationCurve[2];
             Keyframe[][] keyframe = new Keyframe[2][];
 
@@ -488,6 +490,7 @@ namespace Secret
         {
             string[] relativePath = new string[] { "localScale.x", "localScale.y" };
             AnimationClip clip = new AnimationClip();
+            clip.legacy = true;
             AnimationCurve[] curve = new AnimationCurve[2];
             Keyframe[][] keyframe = new Keyframe[2][];
 
@@ -685,7 +688,7 @@ namespace Secret
             m_uptext2 = transform.Find("UpText2");
             controller = GameObject.Find("Main Camera").GetComponent<MultiGameSceneController>();
 
-            m_pointerId = -1;
+            m_pointerId = -1000;
             // The grid is fixed at 11x11, so every m_rowCount < 12 branch (top capsule,
             // selected-word text) is always taken here.
             m_rowCount = m_columnCount = 11;
@@ -718,6 +721,7 @@ namespace Secret
             // Integer division buckets the levels in groups of 6. Player level 30 against opponent
             // level 12 gives 5 - 2 = 3, which makes the opponent faster.
             m_diffLevel = GameData.multiLevel / 6 - GameData.multiLevel2 / 6;
+            m_intervalTime = GetIntervalTime(m_diffLevel, m_guest_find_count);
         }
 
         void PickWord()
@@ -730,10 +734,10 @@ namespace Secret
             
             int iter = 0;
             while (++iter < 1000) {
-                // Random.Range with ints excludes the upper bound, so k runs 0..m_wordCount-2.
+                // Random.Range with ints excludes the upper bound, so k runs 0..m_wordCount-1.
                 // Retrying up to 1000 times finds a word in state 1 on the panel; if none is
                 // found, this tick passes with no pick.
-                int k = Random.Range(0, m_wordCount-1);
+                int k = Random.Range(0, m_wordCount);
                 if (m_wordState[k] == 1) {
                     // m_wordPosition packs (row*columns + column)*8 + type. For example,
                     // 8*(2*11+3)+5 = 205 decodes to row 2, column 3, type 5.
@@ -748,7 +752,10 @@ namespace Secret
                         if (z != ' ') length++;
                     GuestShow(new GridPosition(x,y), new GridPosition(x+(dx[type]*length), y+(dy[type]*length)), dir[type]);
                     m_guest_find_count++;
+                    // The player's selection in progress is kept through the guest's find.
+                    string selString = m_selString;
                     RemoveWord(m_recommendedWord[k], false);
+                    m_selString = selString;
                     break;
                 }
             }
@@ -756,9 +763,10 @@ namespace Secret
 
         void Update()
         {
-            if (Time.time - m_selfTime > (GetIntervalTime(m_diffLevel, m_guest_find_count))) {
+            if (Time.time - m_selfTime > m_intervalTime) {
                 m_selfTime = Time.time;
                 PickWord ();
+                m_intervalTime = GetIntervalTime(m_diffLevel, m_guest_find_count);
             }
         }
 

@@ -150,11 +150,11 @@ namespace Secret
                 // which holds the shortest words; with 100 words that starts at index 80.
                 if (count < 14)
                 {
-                    word = wordSet[UnityEngine.Random.Range(0, length - 1)];
+                    word = wordSet[UnityEngine.Random.Range(0, length)];
                 }
                 else
                 {
-                    word = wordSet[UnityEngine.Random.Range(length / 5 * 4, length - 1)];
+                    word = wordSet[UnityEngine.Random.Range(length / 5 * 4, length)];
                 }
 
                 if (selectedWords.Contains(word))//contains word
@@ -166,7 +166,7 @@ namespace Secret
                 int detect = 20;
                 while (detect-- > 0)
                 {
-                    int index = UnityEngine.Random.Range(0, d - 1);
+                    int index = UnityEngine.Random.Range(0, d);
 
                     if (check[index])
                         continue;
@@ -180,12 +180,12 @@ namespace Secret
                     int x = (index / 8) / board[0].Length;
                     int y = (index / 8) % board[0].Length;
 
-                    if(x + dirY[dir] * c.Length >= board.Length || x + dirY[dir] * c.Length < 0)
+                    if(x + dirY[dir] * (c.Length - 1) >= board.Length || x + dirY[dir] * (c.Length - 1) < 0)
                     {
                         continue;
                     }
 
-                    if (y + dirX[dir] * c.Length >= board[0].Length || y + dirX[dir] * c.Length < 0)
+                    if (y + dirX[dir] * (c.Length - 1) >= board[0].Length || y + dirX[dir] * (c.Length - 1) < 0)
                     {
                         continue;
                     }

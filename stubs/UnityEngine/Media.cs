@@ -100,6 +100,8 @@ namespace UnityEngine
     {
         internal readonly List<(string property, AnimationCurve curve)> curves = new List<(string, AnimationCurve)>();
         public WrapMode wrapMode;
+        /// <summary>The Animation component plays only clips marked legacy.</summary>
+        public bool legacy;
 
         public float length
         {
@@ -129,7 +131,7 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            if (!clips.TryGetValue(animation, out playing)) return false;
+            if (!clips.TryGetValue(animation, out playing) || !playing.legacy) { playing = null; return false; }
             clipTime = 0;
             if (!Engine.animations.Contains(this)) Engine.animations.Add(this);
             Apply(0);
