@@ -112,6 +112,7 @@ public class CircleAnim : MonoBehaviour
     void AddAnimation(GameObject Obj,int index)
     {
         AnimationClip cilp = new AnimationClip();
+        cilp.legacy = true;
 
         UnityEngine.Keyframe[] frames = new UnityEngine.Keyframe[3];
 

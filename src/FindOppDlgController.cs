@@ -84,6 +84,7 @@ public class FindOppDlgController : MonoBehaviour {
 			GameObject guest = transform.GetChild(0).Find("Guest").gameObject;
 			guest.SetActive(true);
 			AnimationClip anim2 = new AnimationClip();
+			anim2.legacy = true;
 			Keyframe[] key2 = new Keyframe[2];
 			key2[0] = new Keyframe(0.0f, 500.0f);
 			key2[1] = new Keyframe(0.8f, 200.0f);
@@ -198,6 +199,7 @@ public class FindOppDlgController : MonoBehaviour {
 
 
 		AnimationClip anim1 = new AnimationClip();
+		anim1.legacy = true;
 		Keyframe[] key1 = new Keyframe[2];
 		// Slides "You" from x -500 to -200 in 0.8 s at a fixed y of 250; the guest mirrors it from
 		// +500 to +200.

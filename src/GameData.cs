@@ -109,8 +109,9 @@ public static class GameData {
 		file = new FileStream (path, FileMode.Open, FileAccess.Read); 
 		// load from current save data
 		SaveData data = new SaveData();
-		// A file that holds some other root object gives null here, and the next line then throws.
-		data = binary.Deserialize (file) as SaveData;
+		// A file that holds some other root object gives null here, and the next line then throws;
+		// the file is closed either way.
+		try { data = binary.Deserialize (file) as SaveData; } finally { file.Close (); }
 		languageName = data.lang;
 		// These arrays are shared with the loaded object rather than copied, so later changes go
 		// into the same arrays.
@@ -131,8 +132,6 @@ public static class GameData {
 		loseCount = data.loseCount;
 
 		multiLevel = data.multiLevel;
-
-		file.Close ();
 	}
 	
 	/// <summary>

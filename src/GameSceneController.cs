@@ -215,11 +215,10 @@ public class GameSceneController : MonoBehaviour
             // bestTime means no time recorded yet.
             GameData.completions[GameData.m_currentCatagoryIndex][(int)GameData.m_diff] ++;
             if (GameData.bestTime [GameData.m_currentCatagoryIndex] [(int)GameData.m_diff] == -1) {
-                GameData.bestTime [GameData.m_currentCatagoryIndex] [(int)GameData.m_diff] = m_timer;
+                GameData.bestTime [GameData.m_currentCatagoryIndex] [(int)GameData.m_diff] = --m_timer;
 			} else {
                 // The count-up clock has already ticked once more by the time this runs, so
-                // m_timer is decremented before comparing; a first completion stores it
-                // unadjusted.
+                // m_timer is decremented before it is compared here or stored above.
                 if (GameData.bestTime [GameData.m_currentCatagoryIndex] [(int)GameData.m_diff] > --m_timer) {
                     GameData.bestTime [GameData.m_currentCatagoryIndex] [(int)GameData.m_diff] = m_timer;
                 }

@@ -139,6 +139,7 @@ public class MainPanelController : MonoBehaviour
         Transform scroll = m_statusDlg.transform.GetChild(0).GetChild(0).GetChild(0).transform;
 
         AnimationClip clip = new AnimationClip();
+        clip.legacy = true;
         Keyframe[] xkeyFrmaes = new Keyframe[2];
         // The status panel slides from x=1000 to x=0 over 0.2 s.
         xkeyFrmaes[0] = new Keyframe(0, 1000f);
@@ -167,6 +168,7 @@ public class MainPanelController : MonoBehaviour
         AnimationCurve zposCurve = new AnimationCurve(zkeyFrmaes);
 
         AnimationClip clip1 = new AnimationClip();
+        clip1.legacy = true;
         clip1.SetCurve(string.Empty, typeof(Transform), "localPosition.x", zposCurve);
 
         if (!m_categoryDlg.GetComponent<Animation>())
@@ -267,6 +269,7 @@ public class MainPanelController : MonoBehaviour
         Transform scroll = m_categoryDlg.transform.GetChild(0).GetChild(0).GetChild(0).transform;
 
         AnimationClip clip = new AnimationClip();
+        clip.legacy = true;
         Keyframe[] xkeyFrmaes = new Keyframe[2];
         xkeyFrmaes[0] = new Keyframe(0, 0f);
         // This reverses the slides in OnClickStatusBtn. Status goes from 0 to 1000, and category
@@ -294,6 +297,7 @@ public class MainPanelController : MonoBehaviour
         AnimationCurve zposCurve = new AnimationCurve(zkeyFrmaes);
 
         AnimationClip clip1 = new AnimationClip();
+        clip1.legacy = true;
         clip1.SetCurve(string.Empty, typeof(Transform), "localPosition.x", zposCurve);
 
         if (!m_categoryDlg.GetComponent<Animation>())
@@ -323,6 +327,7 @@ public class MainPanelController : MonoBehaviour
         {
             GameObject instance = scroll.GetChild(1).GetChild(i).gameObject;
             AnimationClip clip = new AnimationClip();
+            clip.legacy = true;
             Keyframe[] xkeyFrmaes = new Keyframe[6];
             Keyframe[] ykeyFrames = new Keyframe[6];
             float delay = 0.05f;

@@ -184,6 +184,7 @@ public class MainSceneController : MonoBehaviour
 			GameObject instance = scroll.GetChild(1).GetChild(i).gameObject;
 
 			AnimationClip clip = new AnimationClip();
+			clip.legacy = true;
 			Keyframe[] xkeyFrmaes = new Keyframe[4];
 			Keyframe[] ykeyFrames = new Keyframe[4];
 			float delay = 0.05f;

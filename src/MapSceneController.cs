@@ -149,12 +149,10 @@ public class MapSceneController : MonoBehaviour
 
         if(Input.GetKeyDown(KeyCode.Escape))
 		{
-           // The language dialog is closed first, then the complete panel or the scene, all in one
-           // key press.
+           // One key press closes the language dialog, else the complete panel, else the scene.
            if(m_menuPanel.GetComponent<MenuPanelController>().m_LangDlg.activeSelf)
                 m_menuPanel.GetComponent<MenuPanelController>().m_LangDlg.GetComponent<LangSelDlg>().OnClose();
-
-            if (m_progressionCompletePanel.gameObject.activeSelf)
+            else if (m_progressionCompletePanel.gameObject.activeSelf)
             {
                 OnClickCompleteDlgCloseBtn();
             }   

@@ -69,8 +69,8 @@ public class MenuPanelController : MonoBehaviour
 		
 		//-------- Language Select Button --------
 		if(GameData.languageName == "eng"){
-			// The language entry's third child sits at x 300 for "eng" and at x 425 otherwise,
-			// leaving room for the longer label.
+			// The timer entry's icon sits at x 300 for "eng" and at x 425 otherwise, leaving room
+			// for the longer label.
 			Transform item = transform.GetChild(0).GetChild(3).GetChild(2);
 			item.GetComponent<RectTransform>().localPosition = new Vector3(300, 10, 0);
 		}else{
@@ -222,8 +222,8 @@ public class MenuPanelController : MonoBehaviour
 		if(obj.transform.GetComponent<ButtonScript>().btn_name == "Timer_Btn"){
 			obj.transform.GetChild(2).GetComponent<Image>().color = Color.red;
 			obj.transform.GetChild(2).GetComponent<RectTransform>().localScale = new Vector3 (0.3f, 0.3f, 0.3f);
-			// Pressed and released use the same x (320 or 433) and differ only in scale (0.3
-			// against 0.25) and colour.
+			// Pressed, the icon moves to x 320 or 433 and grows to 0.3; released, it returns to
+			// the x that InitMenuPanel sets and to 0.25.
 			if(GameData.languageName == "eng"){
 				obj.transform.GetChild(2).GetComponent<RectTransform>().localPosition = new Vector3 (320, 10, 0);
 			}else{
@@ -246,9 +246,9 @@ public class MenuPanelController : MonoBehaviour
 			obj.transform.GetChild(2).GetComponent<Image>().color = Color.white;
 			obj.transform.GetChild(2).GetComponent<RectTransform>().localScale = new Vector3 (0.25f, 0.25f, 0.25f);
 			if(GameData.languageName == "eng"){
-				obj.transform.GetChild(2).GetComponent<RectTransform>().localPosition = new Vector3 (320, 10, 0);
+				obj.transform.GetChild(2).GetComponent<RectTransform>().localPosition = new Vector3 (300, 10, 0);
 			}else{
-				obj.transform.GetChild(2).GetComponent<RectTransform>().localPosition = new Vector3 (433, 10, 0);
+				obj.transform.GetChild(2).GetComponent<RectTransform>().localPosition = new Vector3 (425, 10, 0);
 			}
 		}
 	}
@@ -507,6 +507,7 @@ public class MenuPanelController : MonoBehaviour
 		}
 		
 		AnimationClip clip_X = new AnimationClip();
+		clip_X.legacy = true;
 		Keyframe[] keys_X = new Keyframe[3];
 		keys_X[0] = new Keyframe(0f, startPos_X);
 		// Holding the start value until delta gives the delay; the move itself always takes 0.2 s.
@@ -514,7 +515,6 @@ public class MenuPanelController : MonoBehaviour
 		keys_X[2] = new Keyframe(delta + 0.2f, endPos_X);
 		
 		AnimationCurve curve_X = new AnimationCurve(keys_X);
-		// The clip is built but not added to or played on the Animation component.
 		clip_X.SetCurve("", typeof(Transform), "localPosition.x", curve_X);
 			
 		Keyframe[] keys = new Keyframe[3];
@@ -529,6 +529,8 @@ public class MenuPanelController : MonoBehaviour
 		//if the animation doesn't exist
 		if (m_Obj.GetComponent<Animation>() == null)
 			m_Obj.AddComponent<Animation>();
+		m_Obj.GetComponent<Animation>().AddClip(clip_X, "move");
+		m_Obj.GetComponent<Animation>().Play("move");
 			
 		// destroy get animation component
 		Destroy(m_Obj.GetComponent<Animation>(), delta + 0.3f);

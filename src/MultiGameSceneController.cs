@@ -249,8 +249,7 @@ public class MultiGameSceneController : MonoBehaviour
         m_completeDlg.SetActive(false);
         m_completeDlg2.SetActive(false);
 
-        // The result text here is written into the second dialog, not the third one that is shown.
-        var text = m_completeDlg2.transform.Find("Text");
+        var text = m_completeDlg3.transform.Find("Text");
 
         if (m_isWin)
             text.GetComponent<Text>().text = LanguageHandler.language.you_won;

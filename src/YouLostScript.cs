@@ -102,9 +102,10 @@ public class YouLostScript : MonoBehaviour {
 					if(img0 > img1)
 					{
 						rotTime = (m_LevelExp - Old_LevelExp)*b;
-						// This runs on every frame until ActiveRotationFlag clears CircleFillFlag,
-						// so the flip starts about 0.3 s after the target fill is reached.
-						Invoke("ActiveRotationFlag",0.3f);
+						// This runs on every frame until ActiveRotationFlag clears CircleFillFlag;
+						// one call is queued, so the flip starts 0.3 s after the target fill.
+						if(!IsInvoking("ActiveRotationFlag"))
+							Invoke("ActiveRotationFlag",0.3f);
 					}
 				}
 			}
@@ -346,6 +347,7 @@ public class YouLostScript : MonoBehaviour {
 		}
 
 		AnimationClip clip = new AnimationClip();
+		clip.legacy = true;
 
 		Keyframe[] keys = new Keyframe[3];
 
@@ -388,6 +390,7 @@ public class YouLostScript : MonoBehaviour {
 
 
 		AnimationClip clip = new AnimationClip();
+		clip.legacy = true;
 
 		Keyframe[] keys = new Keyframe[3];
 
@@ -456,6 +459,7 @@ public class YouLostScript : MonoBehaviour {
 		}
 		
 		AnimationClip clip = new AnimationClip();
+		clip.legacy = true;
 		
 		Keyframe[] keys = new Keyframe[2];
 		

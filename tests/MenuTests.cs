@@ -67,6 +67,8 @@ public class MenuTests
         MenuPanelController menu = Host.Find<MenuPanelController>();
 
         Host.Find<MenuScript>().OnClick1();
+        Engine.Frame();
+        Assert.True(Entry("Home_Btn").transform.localPosition.x > 500);
         Assert.Equal(new[] { "Accueil", "Noter l'appli", "Couper le son", "Désactiver le chrono", "Langue" },
             new[] { Label("Home_Btn"), Label("Rate_Btn"), Label("Sound_Btn"), Label("Timer_Btn"), Label("Language_Btn") });
         Assert.Equal("ad-assets_50", Icon("Sound_Btn").name);
@@ -91,6 +93,8 @@ public class MenuTests
         Assert.True(Host.Object("Canvas/LangDlg").activeSelf);
 
         Host.Find<MenuScript>().OnClick1();
+        Engine.Run(0.8f);
+        Assert.Equal((0f, 0f), (Entry("Home_Btn").transform.localPosition.x, Entry("Home_Btn").transform.parent.localPosition.x));
         menu.OnMenuBtnClick(Entry("Home_Btn"));
         Engine.Frame();
         Assert.True(menu == null);

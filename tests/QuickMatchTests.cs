@@ -113,6 +113,8 @@ public class QuickMatchTests
         Assert.False(Host.Object("Canvas/CompleteDlg").activeSelf);
         Assert.True(Host.Object("Canvas/CompleteDlg2").activeSelf);
         Assert.Equal("Guest\nwants a rematch!", Host.Text("Canvas/CompleteDlg2/Msg"));
+        Host.Find<MultiGameSceneController>().CompletePopup3();
+        Assert.Equal("You Won!", Host.Text("Canvas/CompleteDlg3/Text"));
 
         GameData.ReadSaveData();
         Assert.Equal((1, 15), (GameData.winCount, GameData.multiLevel));
@@ -158,6 +160,8 @@ public class QuickMatchTests
         Engine.Run(0.5f);
         Assert.Equal("", Host.Text("Canvas/CompleteDlg/Button1/Child0"));
         Assert.Equal(5, Engine.sceneObjects.Count(go => go.name.StartsWith("CircleObj")));
+        Transform dot = Engine.sceneObjects.First(go => go.name == "CircleObj0").transform;
+        Assert.True(Enumerable.Range(0, 6).Select(i => { Engine.Frame(); return dot.localPosition.y; }).Distinct().Count() > 1);
         Engine.Run(1.6f);
         Assert.Equal("Rematch accepted!", Host.Text("Canvas/CompleteDlg/req"));
         Engine.Run(1f);

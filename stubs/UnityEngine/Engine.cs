@@ -153,6 +153,8 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string method, float delay) { invokes.Add((owner, method, time + delay)); }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Exists(i => ReferenceEquals(i.owner, owner) && i.method == method); }
+
         internal static void DestroyLater(Object target, float delay) { destroys.Add((target, time + delay)); }
 
         internal static void Invoke(object target, MethodInfo m, object[] args)
@@ -326,12 +328,13 @@ namespace UnityEngine
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
         /// <summary>Engine components that an unwritten scene lacks are added on first use; the
-        /// project's own MonoBehaviours are only there when the host added them.</summary>
+        /// project's own MonoBehaviours and Animations, which scripts add where they lack one, are
+        /// only there when added.</summary>
         public Component GetComponent(Type type)
         {
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c)) return c;
-            if (typeof(MonoBehaviour).IsAssignableFrom(type) || type.IsAbstract || destroyed) return null;
+            if (typeof(MonoBehaviour).IsAssignableFrom(type) || type == typeof(Animation) || type.IsAbstract || destroyed) return null;
             return AddComponent(type);
         }
 
@@ -485,6 +488,8 @@ namespace UnityEngine
         }
 
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
+
+        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -78,7 +78,7 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys;
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public AnimationCurve(params Keyframe[] keys) { this.keys = (Keyframe[])keys.Clone(); }
 
         /// <summary>Linear between keys, held before the first and after the last.</summary>
         public float Evaluate(float t)

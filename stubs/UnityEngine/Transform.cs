@@ -85,9 +85,27 @@ namespace UnityEngine
         public Vector2 sizeDelta;
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin;
-        public Vector2 offsetMax;
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
+
+        /// <summary>The lower-left corner from the anchors: setting it keeps the other corner.</summary>
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
+            set { SetCorners(value, offsetMax); }
+        }
+
+        /// <summary>The upper-right corner from the anchors: setting it keeps the other corner.</summary>
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + new Vector2(sizeDelta.x * (1 - pivot.x), sizeDelta.y * (1 - pivot.y)); }
+            set { SetCorners(offsetMin, value); }
+        }
+
+        void SetCorners(Vector2 min, Vector2 max)
+        {
+            sizeDelta = max - min;
+            anchoredPosition = min + new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y);
+        }
 
         /// <summary>Kept as the local position's x and y: no anchors are laid out here.</summary>
         public Vector2 anchoredPosition
@@ -100,8 +118,7 @@ namespace UnityEngine
         {
             base.CopyFrom(src);
             RectTransform r = (RectTransform)src;
-            sizeDelta = r.sizeDelta; anchorMin = r.anchorMin; anchorMax = r.anchorMax;
-            offsetMin = r.offsetMin; offsetMax = r.offsetMax; pivot = r.pivot;
+            sizeDelta = r.sizeDelta; anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot;
         }
     }
 }
