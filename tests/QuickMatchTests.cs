@@ -29,7 +29,7 @@ public class QuickMatchTests
     static Vector2 Cell(int row, int column) { return new Vector2(160 + 17 + column * 66 + 33, 340 + 17 + row * 66 + 33); }
 
     /// <summary>Drags from the first to the last letter of a chosen word, as the EventSystem calls the board.</summary>
-    static void Drag(int word)
+    static void Drag(int word, bool release = true)
     {
         MultiBoardManager manager = Host.Find<MultiBoardManager>();
         int p = WordPlaceModule.GetWordPosition()[word], steps = WordPlaceModule.GetSelectedWords()[word].Replace(" ", "").Length - 1;
@@ -37,7 +37,7 @@ public class QuickMatchTests
         Vector2 end = Cell(row + rowStep[dir] * steps, column + columnStep[dir] * steps);
         manager.OnPointerDown(new PointerEventData { position = Cell(row, column), pointerId = 1 });
         manager.OnDrag(new PointerEventData { position = end, pointerId = 1 });
-        manager.OnPointerUp(new PointerEventData { position = end, pointerId = 1 });
+        if (release) manager.OnPointerUp(new PointerEventData { position = end, pointerId = 1 });
     }
 
     static void DragAll() { for (int w = 0; w < 9; w++) Drag(w); }
@@ -136,9 +136,7 @@ public class QuickMatchTests
         Assert.Equal(2, selection.text.Length);
         manager.OnPointerUp(new PointerEventData { pointerId = 1 });
 
-        int p = WordPlaceModule.GetWordPosition()[0], steps = words[0].Replace(" ", "").Length - 1;
-        manager.OnPointerDown(new PointerEventData { position = Cell(p / 8 / 11, p / 8 % 11), pointerId = 1 });
-        manager.OnDrag(new PointerEventData { position = Cell(p / 8 / 11 + rowStep[p % 8] * steps, p / 8 % 11 + columnStep[p % 8] * steps), pointerId = 1 });
+        Drag(0, release: false);
         manager.OnPointerUp(new PointerEventData { pointerId = 2 });
         Assert.Equal("", Host.Text(board + "/UpText"));
         for (int i = 0; i < 400 && GuestLines() == 0; i++) Engine.Frame();
