@@ -111,8 +111,8 @@ public class CircleAnim : MonoBehaviour
 
     void AddAnimation(GameObject Obj,int index)
     {
-        AnimationClip cilp = new AnimationClip();
-        cilp.legacy = true;
+        AnimationClip clip = new AnimationClip();
+        clip.legacy = true;
 
         UnityEngine.Keyframe[] frames = new UnityEngine.Keyframe[3];
 
@@ -131,17 +131,17 @@ public class CircleAnim : MonoBehaviour
 
         AnimationCurve posx = new AnimationCurve(frames);
 
-        cilp.SetCurve(string.Empty, typeof(Transform), "localPosition.y", posy);
-        cilp.SetCurve(string.Empty, typeof(Transform), "localPosition.x", posx);
+        clip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", posy);
+        clip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", posx);
 
-        cilp.wrapMode = UnityEngine.WrapMode.PingPong;
+        clip.wrapMode = UnityEngine.WrapMode.PingPong;
 
         if (Obj.GetComponent<Animation>() == null)
         {
             Obj.AddComponent<Animation>();
         }
         
-        Obj.GetComponent<Animation>().AddClip(cilp, "CircleMove");
+        Obj.GetComponent<Animation>().AddClip(clip, "CircleMove");
 
         Obj.GetComponent<Animation>().Play("CircleMove");
 

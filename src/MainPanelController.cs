@@ -140,18 +140,18 @@ public class MainPanelController : MonoBehaviour
 
         AnimationClip clip = new AnimationClip();
         clip.legacy = true;
-        Keyframe[] xkeyFrmaes = new Keyframe[2];
+        Keyframe[] xkeyFrames = new Keyframe[2];
         // The status panel slides from x=1000 to x=0 over 0.2 s.
-        xkeyFrmaes[0] = new Keyframe(0, 1000f);
-        xkeyFrmaes[1] = new Keyframe(0.2f, 0f);
+        xkeyFrames[0] = new Keyframe(0, 1000f);
+        xkeyFrames[1] = new Keyframe(0.2f, 0f);
 
-        Keyframe[] zkeyFrmaes = new Keyframe[2];
+        Keyframe[] zkeyFrames = new Keyframe[2];
         // The category panel slides from 0 to -1000 over the same 0.2 s, so the two panels move
         // together.
-        zkeyFrmaes[0] = new Keyframe(0, 0f);
-        zkeyFrmaes[1] = new Keyframe(0.2f, -1000f);
+        zkeyFrames[0] = new Keyframe(0, 0f);
+        zkeyFrames[1] = new Keyframe(0.2f, -1000f);
 
-        AnimationCurve xposCurve = new AnimationCurve(xkeyFrmaes);
+        AnimationCurve xposCurve = new AnimationCurve(xkeyFrames);
 
         clip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", xposCurve);
 
@@ -165,7 +165,7 @@ public class MainPanelController : MonoBehaviour
         m_statusDlg.GetComponent<Animation>().AddClip(clip, "moveRight");
         m_statusDlg.GetComponent<Animation>().Play("moveRight");
 
-        AnimationCurve zposCurve = new AnimationCurve(zkeyFrmaes);
+        AnimationCurve zposCurve = new AnimationCurve(zkeyFrames);
 
         AnimationClip clip1 = new AnimationClip();
         clip1.legacy = true;
@@ -270,17 +270,17 @@ public class MainPanelController : MonoBehaviour
 
         AnimationClip clip = new AnimationClip();
         clip.legacy = true;
-        Keyframe[] xkeyFrmaes = new Keyframe[2];
-        xkeyFrmaes[0] = new Keyframe(0, 0f);
+        Keyframe[] xkeyFrames = new Keyframe[2];
+        xkeyFrames[0] = new Keyframe(0, 0f);
         // This reverses the slides in OnClickStatusBtn. Status goes from 0 to 1000, and category
         // goes from -1000 back to 0.
-        xkeyFrmaes[1] = new Keyframe(0.2f, 1000f);
+        xkeyFrames[1] = new Keyframe(0.2f, 1000f);
 
-        Keyframe[] zkeyFrmaes = new Keyframe[2];
-        zkeyFrmaes[0] = new Keyframe(0, -1000f);
-        zkeyFrmaes[1] = new Keyframe(0.2f, 0f);
+        Keyframe[] zkeyFrames = new Keyframe[2];
+        zkeyFrames[0] = new Keyframe(0, -1000f);
+        zkeyFrames[1] = new Keyframe(0.2f, 0f);
 
-        AnimationCurve xposCurve = new AnimationCurve(xkeyFrmaes);
+        AnimationCurve xposCurve = new AnimationCurve(xkeyFrames);
 
         clip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", xposCurve);
 
@@ -294,7 +294,7 @@ public class MainPanelController : MonoBehaviour
         m_statusDlg.GetComponent<Animation>().AddClip(clip, "moveRight1");
         m_statusDlg.GetComponent<Animation>().Play("moveRight1");
 
-        AnimationCurve zposCurve = new AnimationCurve(zkeyFrmaes);
+        AnimationCurve zposCurve = new AnimationCurve(zkeyFrames);
 
         AnimationClip clip1 = new AnimationClip();
         clip1.legacy = true;
@@ -328,7 +328,7 @@ public class MainPanelController : MonoBehaviour
             GameObject instance = scroll.GetChild(1).GetChild(i).gameObject;
             AnimationClip clip = new AnimationClip();
             clip.legacy = true;
-            Keyframe[] xkeyFrmaes = new Keyframe[6];
+            Keyframe[] xkeyFrames = new Keyframe[6];
             Keyframe[] ykeyFrames = new Keyframe[6];
             float delay = 0.05f;
 
@@ -339,12 +339,12 @@ public class MainPanelController : MonoBehaviour
             {
                 // The scale holds at 0.5, overshoots to 1.15, dips to 1, bounces to 1.07, then
                 // settles at 1.
-                xkeyFrmaes[0] = new Keyframe(0, 0.5f);
-                xkeyFrmaes[1] = new Keyframe(0.15f + delay * k, 0.5f);
-                xkeyFrmaes[2] = new Keyframe(0.3f + delay * k, 1.15f);
-                xkeyFrmaes[3] = new Keyframe(0.34f + delay * k, 1f);
-                xkeyFrmaes[4] = new Keyframe(0.39f + delay * k, 1.07f);
-                xkeyFrmaes[5] = new Keyframe(0.42f + delay * k, 1f);
+                xkeyFrames[0] = new Keyframe(0, 0.5f);
+                xkeyFrames[1] = new Keyframe(0.15f + delay * k, 0.5f);
+                xkeyFrames[2] = new Keyframe(0.3f + delay * k, 1.15f);
+                xkeyFrames[3] = new Keyframe(0.34f + delay * k, 1f);
+                xkeyFrames[4] = new Keyframe(0.39f + delay * k, 1.07f);
+                xkeyFrames[5] = new Keyframe(0.42f + delay * k, 1f);
 
                 ykeyFrames[0] = new Keyframe(0, 0.5f);
                 ykeyFrames[1] = new Keyframe(0.15f + delay * k, 0.5f);
@@ -357,14 +357,14 @@ public class MainPanelController : MonoBehaviour
             }
             else
             {
-                xkeyFrmaes[0] = new Keyframe(0, 0.5f);
+                xkeyFrames[0] = new Keyframe(0, 0.5f);
                 // Entries off the diagonal are staggered only by column, at 0.04 s per column.
                 // Example: i=6 is column 2, so it starts growing at 0.23 s.
-                xkeyFrmaes[1] = new Keyframe(0.15f + (i % 4) * 0.04f, 0.5f);
-                xkeyFrmaes[2] = new Keyframe(0.28f + (i % 4) * 0.04f, 1.15f);
-                xkeyFrmaes[3] = new Keyframe(0.32f + (i % 4) * 0.04f, 1f);
-                xkeyFrmaes[4] = new Keyframe(0.37f + (i % 4) * 0.04f, 1.07f);
-                xkeyFrmaes[5] = new Keyframe(0.49f + (i % 4) * 0.04f, 1f);
+                xkeyFrames[1] = new Keyframe(0.15f + (i % 4) * 0.04f, 0.5f);
+                xkeyFrames[2] = new Keyframe(0.28f + (i % 4) * 0.04f, 1.15f);
+                xkeyFrames[3] = new Keyframe(0.32f + (i % 4) * 0.04f, 1f);
+                xkeyFrames[4] = new Keyframe(0.37f + (i % 4) * 0.04f, 1.07f);
+                xkeyFrames[5] = new Keyframe(0.49f + (i % 4) * 0.04f, 1f);
 
                 ykeyFrames[0] = new Keyframe(0, 0.5f);
                 ykeyFrames[1] = new Keyframe(0.15f + (i % 4) * 0.04f, 0.5f);
@@ -374,7 +374,7 @@ public class MainPanelController : MonoBehaviour
                 ykeyFrames[5] = new Keyframe(0.39f + (i % 4) * 0.04f, 1f);
 
             }
-            AnimationCurve xposCurve = new AnimationCurve(xkeyFrmaes);
+            AnimationCurve xposCurve = new AnimationCurve(xkeyFrames);
             AnimationCurve zposCurve = new AnimationCurve(ykeyFrames);
             clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.x", xposCurve);
             clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.y", zposCurve);

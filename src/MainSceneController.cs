@@ -185,32 +185,32 @@ public class MainSceneController : MonoBehaviour
 
 			AnimationClip clip = new AnimationClip();
 			clip.legacy = true;
-			Keyframe[] xkeyFrmaes = new Keyframe[4];
+			Keyframe[] xkeyFrames = new Keyframe[4];
 			Keyframe[] ykeyFrames = new Keyframe[4];
 			float delay = 0.05f;
 			// This is a shorter version of the MainPanelController entry pop. It has a single
 			// overshoot to 1.15 with no bounce, and a 0.03 s stagger per column.
 			if (i / 4 == i % 4) {
-				xkeyFrmaes[0] = new Keyframe (0, 0.5f);
-				xkeyFrmaes[1] = new Keyframe (0.1f + delay * k, 0.5f);
-				xkeyFrmaes[2] = new Keyframe (0.25f + delay * k, 1.15f);
-				xkeyFrmaes[3] = new Keyframe (0.29f + delay * k, 1f);
+				xkeyFrames[0] = new Keyframe (0, 0.5f);
+				xkeyFrames[1] = new Keyframe (0.1f + delay * k, 0.5f);
+				xkeyFrames[2] = new Keyframe (0.25f + delay * k, 1.15f);
+				xkeyFrames[3] = new Keyframe (0.29f + delay * k, 1f);
 				ykeyFrames[0] = new Keyframe (0, 0.5f);
 				ykeyFrames[1] = new Keyframe (0.1f + delay * k, 0.5f);
 				ykeyFrames[2] = new Keyframe (0.25f + delay * k, 1.15f);
 				ykeyFrames[3] = new Keyframe (0.29f + delay * k, 1f);
 				k++;
 			} else {
-				xkeyFrmaes[0] = new Keyframe (0, 0.5f);
-				xkeyFrmaes[1] = new Keyframe (0.1f + (i % 4) * 0.03f, 0.5f);
-				xkeyFrmaes[2] = new Keyframe (0.23f + (i % 4) * 0.03f, 1.15f);
-				xkeyFrmaes[3] = new Keyframe (0.27f + (i % 4) * 0.03f, 1f);
+				xkeyFrames[0] = new Keyframe (0, 0.5f);
+				xkeyFrames[1] = new Keyframe (0.1f + (i % 4) * 0.03f, 0.5f);
+				xkeyFrames[2] = new Keyframe (0.23f + (i % 4) * 0.03f, 1.15f);
+				xkeyFrames[3] = new Keyframe (0.27f + (i % 4) * 0.03f, 1f);
 				ykeyFrames[0] = new Keyframe (0, 0.5f);
 				ykeyFrames[1] = new Keyframe (0.1f + (i % 4) * 0.03f, 0.5f);
 				ykeyFrames[2] = new Keyframe (0.23f + (i % 4) * 0.03f, 1.15f);
 				ykeyFrames[3] = new Keyframe (0.27f + (i % 4) * 0.03f, 1f);
 			}
-			AnimationCurve xposCurve = new AnimationCurve(xkeyFrmaes);
+			AnimationCurve xposCurve = new AnimationCurve(xkeyFrames);
 			AnimationCurve zposCurve = new AnimationCurve(ykeyFrames);
 			clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.x", xposCurve);
 			clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.y", zposCurve);

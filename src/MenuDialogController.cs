@@ -13,7 +13,7 @@ public class MenuDialogController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         maincamera = GameObject.Find("Main Camera");
-        Timerdata();
+        TimerData();
         SoundData();
 		
 	}
@@ -45,7 +45,7 @@ public class MenuDialogController : MonoBehaviour {
     {
         GameData.isTimerOn = t.isOn;
         GameData.WriteSaveData();
-        Timerdata();
+        TimerData();
 
         
     }
@@ -76,7 +76,7 @@ public class MenuDialogController : MonoBehaviour {
         }
     }
 
-    void Timerdata()
+    void TimerData()
     {
 		if (GameData.isTimerOn)
         {

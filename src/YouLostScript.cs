@@ -15,10 +15,10 @@ public class YouLostScript : MonoBehaviour {
 	private GameObject m_youTxt;
 
 	private GameObject M_youlevel;
-	private GameObject m_gustImg_level;
-	private GameObject m_gustImg_gust;
+	private GameObject m_guestImg_level;
+	private GameObject m_guestImg_guest;
 
-	private GameObject m_gusTxt;
+	private GameObject m_guestTxt;
 
 	private int m_LevelExp;
 	private int m_level0;
@@ -159,7 +159,7 @@ public class YouLostScript : MonoBehaviour {
 				// in 0.4 s later.
 				if(rot_count >= 179.9f)
 				{
-					Invoke("ImageObjectAmin",0.4f);
+					Invoke("ImageObjectAnim",0.4f);
 					rotFlag = true;
 				}
 
@@ -220,7 +220,7 @@ public class YouLostScript : MonoBehaviour {
 		Img_level.transform.GetChild(0).GetChild(0).GetComponent<Image>().fillAmount = (m_LevelExp % 6)/6f;
 		Img_level.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = m_level1.ToString();
 
-		// Badges start at zero scale and stay hidden until ImageObjectAmin scales them in.
+		// Badges start at zero scale and stay hidden until ImageObjectAnim scales them in.
 		Img_level.transform.localScale = new Vector3(0f,0f,1f);
 		Img_guest.transform.localScale = new Vector3(0f,0f,1f);
 
@@ -231,14 +231,14 @@ public class YouLostScript : MonoBehaviour {
 			m_level1 = m_LevelExp/6;
 		}
 
-		m_gustImg_level = m_Guest.transform.GetChild(1).gameObject;
-		m_gustImg_gust = m_Guest.transform.GetChild(0).gameObject;
+		m_guestImg_level = m_Guest.transform.GetChild(1).gameObject;
+		m_guestImg_guest = m_Guest.transform.GetChild(0).gameObject;
 
-		m_gusTxt = m_Guest.transform.GetChild(2).gameObject;
+		m_guestTxt = m_Guest.transform.GetChild(2).gameObject;
 
 		// Each call schedules ActiveFillCircleAnim after 1 s, so the fill is started once per
 		// text.
-		TextMoveAnimation(m_gusTxt,-1);
+		TextMoveAnimation(m_guestTxt,-1);
 		TextMoveAnimation( m_youTxt,1);
 
 		PanelFirstScale(You);
@@ -427,7 +427,7 @@ public class YouLostScript : MonoBehaviour {
 	}
 
 	//Image Animation
-	void ImageObjectAmin()
+	void ImageObjectAnim()
 	{
 		You.GetComponent<Image>().sprite = Person_Circle;
 
@@ -437,11 +437,11 @@ public class YouLostScript : MonoBehaviour {
 		if(Img_guest != null)
 		 AddImgAnim(Img_guest,0.2f);
 
-		if(m_gustImg_level != null)
-			AddImgAnim(m_gustImg_level,0f);
+		if(m_guestImg_level != null)
+			AddImgAnim(m_guestImg_level,0f);
 		
-		if(m_gustImg_gust != null)
-			AddImgAnim(m_gustImg_gust,0.2f);
+		if(m_guestImg_guest != null)
+			AddImgAnim(m_guestImg_guest,0.2f);
 
 	}
 

@@ -64,7 +64,7 @@ namespace Secret
         {
             Vector2 pos = GetRelativePosition(eventData.position);
 
-            if (m_pointerId == -1000 && IsInsideBoarder(pos))
+            if (m_pointerId == -1000 && IsInsideBorder(pos))
             {
                 m_pointerId = eventData.pointerId;               
                 m_startGridPosition = GetGridPosition(pos);
@@ -80,7 +80,7 @@ namespace Secret
         {
             Vector2 pos = GetRelativePosition(eventData.position);
 
-            if (m_pointerId == eventData.pointerId && IsInsideBoarder(pos))
+            if (m_pointerId == eventData.pointerId && IsInsideBorder(pos))
             {
                 // Recomputed only when the snapped end cell changes, so the tick sound and the
                 // selected string update once per cell crossed rather than on every drag event.
@@ -206,7 +206,7 @@ namespace Secret
                 direction = 1;
                 // For a diagonal, the larger axis distance is used while it stays on the board;
                 // otherwise the smaller one, so the end cell is pulled back onto the grid.
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(maxdiff, maxdiff))) {
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(maxdiff, maxdiff))) {
                     return m_startGridPosition + new GridPosition(maxdiff, maxdiff);
                 } else {
                     return m_startGridPosition + new GridPosition(mindiff, mindiff);
@@ -220,7 +220,7 @@ namespace Secret
             else if (angle > Mathf.PI * 2 / 3 && angle <= Mathf.PI * 5f / 6f)
             {
                 direction = 3;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(maxdiff, -maxdiff)))
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(maxdiff, -maxdiff)))
                 {
                     return m_startGridPosition + new GridPosition(maxdiff, -maxdiff);
                 }
@@ -240,7 +240,7 @@ namespace Secret
             else if (angle > Mathf.PI * 7f / 6f && angle <= Mathf.PI * 4f / 3f)
             {
                 direction = 5;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-maxdiff - 1, -maxdiff - 1)))
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(-maxdiff - 1, -maxdiff - 1)))
                 {
                     return m_startGridPosition + new GridPosition(-maxdiff - 1, -maxdiff - 1);
                 }
@@ -257,7 +257,7 @@ namespace Secret
             else if (angle > Mathf.PI * 5f / 3f && angle <= Mathf.PI * 11f / 6f)
             {
                 direction = 7;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-maxdiff, maxdiff)))
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(-maxdiff, maxdiff)))
                 {
                     return m_startGridPosition + new GridPosition(-maxdiff, maxdiff);
                 }
@@ -277,7 +277,7 @@ namespace Secret
         /// Strict bounds from the first cell's origin to the origin one past the last row and
         /// column, so points on the outer margin are outside.
         /// </summary>
-        bool IsInsideBoarder(Vector2 pos)
+        bool IsInsideBorder(Vector2 pos)
         {
             Vector2 leftbottom = GetPosition(new GridPosition(0, 0));
             Vector2 righttop = GetPosition(new GridPosition(m_rowCount, m_columnCount));
@@ -286,7 +286,7 @@ namespace Secret
                 && pos.y > leftbottom.y && pos.y < righttop.y);
         }
 
-        bool IsInsideBoarder(GridPosition pos)
+        bool IsInsideBorder(GridPosition pos)
         {
             return (pos.X >= 0 && pos.Y >= 0 && pos.X < m_rowCount && pos.Y < m_columnCount);
         }

@@ -49,7 +49,7 @@ namespace Secret
         public void OnPointerDown(PointerEventData eventData) 
         {
             Vector2 position = GetRelativePosition(eventData.position);
-            if (m_pointerId == -1000 && IsInsideBoarder(position)) {
+            if (m_pointerId == -1000 && IsInsideBorder(position)) {
                 m_pointerId = eventData.pointerId;
                 m_startGridPosition = GetGridPosition(position);
                 m_endGridPosition = new GridPosition(-1, -1);
@@ -62,7 +62,7 @@ namespace Secret
         public void OnDrag(PointerEventData eventData) 
         {
             Vector2 position = GetRelativePosition(eventData.position);
-            if (m_pointerId == eventData.pointerId && IsInsideBoarder(position)) {
+            if (m_pointerId == eventData.pointerId && IsInsideBorder(position)) {
                 int direction;
                 GridPosition endPosition = GetEndPosition(position, out direction);
                 if (m_endGridPosition != endPosition) {
@@ -143,7 +143,7 @@ namespace Secret
             }
             else if (angle > 30f * Mathf.Deg2Rad && angle <= 60f * Mathf.Deg2Rad) {
                 direction = 1;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(more, more)))
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(more, more)))
                     return m_startGridPosition + new GridPosition(more, more);
                 else
                     return m_startGridPosition + new GridPosition(less, less);
@@ -154,7 +154,7 @@ namespace Secret
             }
             else if (angle > 120f * Mathf.Deg2Rad && angle <= 150f * Mathf.Deg2Rad) {
                 direction = 3;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(more, -more)))
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(more, -more)))
                     return m_startGridPosition + new GridPosition(more, -more);
                 else 
                     return m_startGridPosition + new GridPosition(less, -less);
@@ -168,7 +168,7 @@ namespace Secret
             }
             else if (angle > 210f * Mathf.Deg2Rad && angle <= 240f * Mathf.Deg2Rad) {
                 direction = 5;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-more-1, -more-1)))
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(-more-1, -more-1)))
                     return m_startGridPosition + new GridPosition(-more-1, -more-1);
                 else
                     return m_startGridPosition + new GridPosition(-less-1, -less-1);
@@ -179,7 +179,7 @@ namespace Secret
             }
             else if (angle > 300f * Mathf.Deg2Rad && angle <= 330f * Mathf.Deg2Rad) {
                 direction = 7;
-                if (IsInsideBoarder(m_startGridPosition + new GridPosition(-more, more)))
+                if (IsInsideBorder(m_startGridPosition + new GridPosition(-more, more)))
                     return m_startGridPosition + new GridPosition(-more, more);
                 else
                     return m_startGridPosition + new GridPosition(-less, less);
@@ -190,7 +190,7 @@ namespace Secret
             }
         }
             
-        bool IsInsideBoarder(Vector2 pos)
+        bool IsInsideBorder(Vector2 pos)
         {
             Vector2 p1 = GetPosition(new GridPosition(0, 0));
             // The far corner of the hit area is the origin of cell (rows, columns), one past the
@@ -199,7 +199,7 @@ namespace Secret
             return (pos.x > p1.x && pos.x < p2.x && pos.y > p1.y && pos.y < p2.y);
         }
 
-        bool IsInsideBoarder(GridPosition pos)
+        bool IsInsideBorder(GridPosition pos)
         {
             return pos.X >= 0 && pos.Y >= 0 && pos.X < m_rowCount && pos.Y < m_columnCount;
         }
