@@ -13,7 +13,7 @@ public class LangSelDlg : MonoBehaviour {
     public int num_opts;
     GameObject[] array_opt = new GameObject[3];
 
-    string[] name = new string[3];
+    string[] lang_names = new string[3];
 
     
 
@@ -53,9 +53,9 @@ public class LangSelDlg : MonoBehaviour {
 
         num_opts = 3;
 
-        name[0] = "eng";
-        name[2] = "es";
-        name[1] = "fr";
+        lang_names[0] = "eng";
+        lang_names[2] = "es";
+        lang_names[1] = "fr";
 
         cur_sel = getLangIndex(GameData.languageName);
         prev_sel = cur_sel;
@@ -99,7 +99,7 @@ public class LangSelDlg : MonoBehaviour {
                     // Switching language stores the code, reloads the text tables and game data,
                     // then reloads MainScene after a short delay so all screens show the new
                     // strings.
-                    setCurLangName(name[cur_sel]);
+                    setCurLangName(lang_names[cur_sel]);
                     array_opt[prev_sel].GetComponent<Toggle>().isOn = false;
                     prev_sel = i;
                     LanguageHandler.InitializeLanguage();

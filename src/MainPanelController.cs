@@ -375,9 +375,9 @@ public class MainPanelController : MonoBehaviour
 
             }
             AnimationCurve xposCurve = new AnimationCurve(xkeyFrames);
-            AnimationCurve zposCurve = new AnimationCurve(ykeyFrames);
+            AnimationCurve yposCurve = new AnimationCurve(ykeyFrames);
             clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.x", xposCurve);
-            clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.y", zposCurve);
+            clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.y", yposCurve);
             if (!instance.transform.GetComponent<Animation>())
             {
                 instance.AddComponent<Animation>();

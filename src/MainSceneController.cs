@@ -211,9 +211,9 @@ public class MainSceneController : MonoBehaviour
 				ykeyFrames[3] = new Keyframe (0.27f + (i % 4) * 0.03f, 1f);
 			}
 			AnimationCurve xposCurve = new AnimationCurve(xkeyFrames);
-			AnimationCurve zposCurve = new AnimationCurve(ykeyFrames);
+			AnimationCurve yposCurve = new AnimationCurve(ykeyFrames);
 			clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.x", xposCurve);
-			clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.y", zposCurve);
+			clip.SetCurve(string.Empty, typeof(RectTransform), "localScale.y", yposCurve);
 			if (!instance.transform.GetComponent<Animation>())
 			{
 				instance.AddComponent<Animation>();

@@ -317,19 +317,19 @@ namespace Secret
 
             // Walks from the stored start cell, not from st; callers always pass
             // m_startGridPosition as st.
-            int direction_x = m_startGridPosition.X;
-            int direction_y = m_startGridPosition.Y;
+            int x = m_startGridPosition.X;
+            int y = m_startGridPosition.Y;
 
             StringBuilder sb = new StringBuilder();
-            while (direction_x != en.X || direction_y != en.Y)
+            while (x != en.X || y != en.Y)
             {
-                sb.Append(System.Convert.ToChar(m_board[direction_x][direction_y]));
-                direction_x += sign_x;
-                direction_y += sign_y;
+                sb.Append(System.Convert.ToChar(m_board[x][y]));
+                x += sign_x;
+                y += sign_y;
             }
             // The end cell is appended after the loop, so a one-cell selection still yields one
             // letter.
-            sb.Append(System.Convert.ToChar(m_board[direction_x][direction_y]));
+            sb.Append(System.Convert.ToChar(m_board[x][y]));
 
             return sb.ToString();
         }

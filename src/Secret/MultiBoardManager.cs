@@ -588,8 +588,8 @@ namespace Secret
                     float dc = 0.15f;
                     //color wait
                     for (int x = 0; x < 5; ++x) {
-                        Text Letter = m_panel_for_words.GetChild(index).GetComponent<Text>();
-                        Letter.color = Letter.color - new Color(dc, dc, dc, dc);
+                        Text text = m_panel_for_words.GetChild(index).GetComponent<Text>();
+                        text.color = text.color - new Color(dc, dc, dc, dc);
                         yield return new WaitForSeconds (0.1f);
                     }
                     //Replace Word
@@ -598,8 +598,8 @@ namespace Secret
                     //color wait
                     dc = 0.3f;
                     for (int x = 0; x < 2; ++x) {
-                        Text Letter = m_panel_for_words.GetChild(index).GetComponent<Text>();
-                        Letter.color = Letter.color + new Color(dc, dc, dc, dc);
+                        Text text = m_panel_for_words.GetChild(index).GetComponent<Text>();
+                        text.color = text.color + new Color(dc, dc, dc, dc);
                         yield return new WaitForSeconds (0.1f);
                     }
                     m_panel_for_words.GetChild(index).GetComponent<Text>().color = Color.white;
@@ -698,10 +698,10 @@ namespace Secret
             m_guest_find_count = 0;
 
             // The panel size is 66 per cell plus a 17 margin on each side: 34 + 66*11 = 760.
-            Vector2 canSize = new Vector2(34 + 66 * m_columnCount, 34 + 66 * m_rowCount);
-            transform.Find("Image").GetComponent<RectTransform>().sizeDelta = canSize;
-            transform.Find("HighlightPanel").GetComponent<RectTransform>().sizeDelta = canSize;
-            transform.Find("LetterPanel").GetComponent<RectTransform>().sizeDelta = canSize;
+            Vector2 boardSize = new Vector2(34 + 66 * m_columnCount, 34 + 66 * m_rowCount);
+            transform.Find("Image").GetComponent<RectTransform>().sizeDelta = boardSize;
+            transform.Find("HighlightPanel").GetComponent<RectTransform>().sizeDelta = boardSize;
+            transform.Find("LetterPanel").GetComponent<RectTransform>().sizeDelta = boardSize;
             
             //Initialize Word Panel, Current Word State, Board
             m_board = new int[m_rowCount][];

@@ -139,8 +139,8 @@ namespace Secret
                 }
             }
 
-            int[] dirY = { 1, 1, 0, -1, -1, -1, 0, 1 };
-            int[] dirX = { 0, 1, 1, 1, 0, -1, -1, -1 };
+            int[] dirX = { 1, 1, 0, -1, -1, -1, 0, 1 };
+            int[] dirY = { 0, 1, 1, 1, 0, -1, -1, -1 };
 
             while (tryCount-- > 0)
             {
@@ -180,12 +180,12 @@ namespace Secret
                     int x = (index / 8) / board[0].Length;
                     int y = (index / 8) % board[0].Length;
 
-                    if(x + dirY[dir] * (c.Length - 1) >= board.Length || x + dirY[dir] * (c.Length - 1) < 0)
+                    if(x + dirX[dir] * (c.Length - 1) >= board.Length || x + dirX[dir] * (c.Length - 1) < 0)
                     {
                         continue;
                     }
 
-                    if (y + dirX[dir] * (c.Length - 1) >= board[0].Length || y + dirX[dir] * (c.Length - 1) < 0)
+                    if (y + dirY[dir] * (c.Length - 1) >= board[0].Length || y + dirY[dir] * (c.Length - 1) < 0)
                     {
                         continue;
                     }
@@ -195,8 +195,8 @@ namespace Secret
                     for (; h < c.Length; h++)
                     {
                         
-                        int xi = x + dirY[dir] * h;
-                        int yi = y + dirX[dir] * h;
+                        int xi = x + dirX[dir] * h;
+                        int yi = y + dirY[dir] * h;
 
                         // A filled cell may be reused only if it already holds the same letter.
                         if (board[xi][yi] != -1 && board[xi][yi] != c[h])
@@ -231,8 +231,8 @@ namespace Secret
                     for (; h < c.Length; h++)
                     {
 
-                        int xi = x + dirY[dir] * h;
-                        int yi = y + dirX[dir] * h;
+                        int xi = x + dirX[dir] * h;
+                        int yi = y + dirY[dir] * h;
 
                         board[xi][yi] = temp[xi][yi];
                     }
