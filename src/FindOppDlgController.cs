@@ -12,8 +12,8 @@ public class FindOppDlgController : MonoBehaviour {
 	
 	GameObject text_finding;
 	int		n_letter;
-	string	s;
-	int		t;
+	string	finding_str;
+	int		letter_index;
 	float	prev_time;
 	bool	isMaintain;
 	bool    isClickCloseBtn;
@@ -123,7 +123,7 @@ public class FindOppDlgController : MonoBehaviour {
 	IEnumerator delay(int i)
 	{
 		yield return new WaitForSeconds(0.5f * i);
-		text_finding.GetComponent<Text>().text += s[i];
+		text_finding.GetComponent<Text>().text += finding_str[i];
 
 		if (i >= n_letter)
 		{
@@ -151,18 +151,18 @@ public class FindOppDlgController : MonoBehaviour {
 			isMaintain = false;
 		}
 
-		// One letter about every 0.1 s; s and n_letter must be set by Delayt first, and an empty
-		// string would index past its end.
+		// One letter about every 0.1 s; finding_str and n_letter must be set by Delayt first, and an
+		// empty string would index past its end.
 		if (Time.time - prev_time > 0.1f)
 		{
 			prev_time = Time.time;
-			text_finding.GetComponent<Text>().text += s[t];
-			t++;
+			text_finding.GetComponent<Text>().text += finding_str[letter_index];
+			letter_index++;
 			isMaintain = false;
-			// Wraps t to 0 so the text retypes in a loop.
-			if (t == n_letter)
+			// Wraps letter_index to 0 so the text retypes in a loop.
+			if (letter_index == n_letter)
 			{
-				t = 0;
+				letter_index = 0;
 				isMaintain = true;
 			}
 		}
@@ -178,8 +178,8 @@ public class FindOppDlgController : MonoBehaviour {
 		mainCamera.GetComponent<AudioSource>().Play();
 		text_finding = transform.Find("panel").Find("Find").gameObject;
 
-		s = LanguageHandler.language.finding_opponent;
-        n_letter = s.Length;
+		finding_str = LanguageHandler.language.finding_opponent;
+        n_letter = finding_str.Length;
 
         text_finding.GetComponent<Text>().text = "";
 

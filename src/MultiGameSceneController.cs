@@ -31,13 +31,13 @@ public class MultiGameSceneController : MonoBehaviour
     {
         // The upper bound is exclusive, so any category index is possible; an empty category list
         // would give index 0 and fail on lookup.
-        int _num = UnityEngine.Random.Range(0, GameData.m_catagories.Length);
-        GameData.m_currentCatagoryIndex = _num;
-        List<object> templatelist = GameData.m_dictForWords[GameData.m_catagories[_num]["category"].ToString()] as List<object>;
+        int categoryIndex = UnityEngine.Random.Range(0, GameData.m_catagories.Length);
+        GameData.m_currentCatagoryIndex = categoryIndex;
+        List<object> wordList = GameData.m_dictForWords[GameData.m_catagories[categoryIndex]["category"].ToString()] as List<object>;
         // The chosen category index is saved before the word module is built from that category's
         // word list.
         GameData.WriteSaveData();
-        Secret.WordPlaceModule.Initialize(templatelist);
+        Secret.WordPlaceModule.Initialize(wordList);
     }
 
     void Start()

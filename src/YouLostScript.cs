@@ -54,8 +54,8 @@ public class YouLostScript : MonoBehaviour {
 
 			// Seconds since deltaT was last reset. The fill steps only while this is within 0.25
 			// s. Past that, deltaT is reset, so there is a one-frame pause in every 0.25 s window.
-			float a = Time.time - deltaT;
-			float b = 0.25f;
+			float elapsed = Time.time - deltaT;
+			float fillWindow = 0.25f;
 
 			if(!M_youlevel.activeSelf)
 			{
@@ -64,7 +64,7 @@ public class YouLostScript : MonoBehaviour {
 
 			M_youlevel.GetComponent<Text>().text = m_level0.ToString();
 
-			if(a <= b)
+			if(elapsed <= fillWindow)
 			{
 
 				float img0 = m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount;
@@ -101,7 +101,7 @@ public class YouLostScript : MonoBehaviour {
 
 					if(img0 > img1)
 					{
-						rotTime = (m_LevelExp - Old_LevelExp)*b;
+						rotTime = (m_LevelExp - Old_LevelExp)*fillWindow;
 						// This runs on every frame until ActiveRotationFlag clears CircleFillFlag;
 						// one call is queued, so the flip starts 0.3 s after the target fill.
 						if(!IsInvoking("ActiveRotationFlag"))
