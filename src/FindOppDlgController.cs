@@ -29,13 +29,13 @@ public class FindOppDlgController : MonoBehaviour {
 
 		// Badge ring shows progress within a group of 6; e.g. multiLevel 14 gives fill 2/6 and
 		// label "2".
-		you.GetChild(1).GetChild(0).GetChild(0).GetComponent<Image>().fillAmount = GameData.multiLevel % 6 / (float)6;
+		you.GetChild(1).GetChild(0).GetChild(0).GetComponent<Image>().fillAmount = GameData.multiLevel % 6 / 6f;
 		you.GetChild(1).GetChild(1).GetChild(0).GetComponent<Text>().text = (GameData.multiLevel / 6).ToString();
 
 		// Range(1, 3) on ints excludes 3, so the guest level is 6 or 12, a full badge at level 1
 		// or 2.
 		GameData.multiLevel2 = UnityEngine.Random.Range(1, 3) * 6;
-		guest.GetChild(1).GetChild(0).GetChild(0).GetComponent<Image>().fillAmount = GameData.multiLevel2 % 6 / (float)6;
+		guest.GetChild(1).GetChild(0).GetChild(0).GetComponent<Image>().fillAmount = GameData.multiLevel2 % 6 / 6f;
 		guest.GetChild(1).GetChild(1).GetChild(0).GetComponent<Text>().text = (GameData.multiLevel2 / 6).ToString();
 	}
 

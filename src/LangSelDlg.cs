@@ -61,7 +61,7 @@ public class LangSelDlg : MonoBehaviour {
         prev_sel = cur_sel;
 
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < num_opts; i++)
         {
             if (i == cur_sel)
             {

@@ -136,7 +136,7 @@ public class MainPanelController : MonoBehaviour
         m_statusDlg.SetActive(true);
         // The path GetChild(0).GetChild(0).GetChild(0) must lead to the scroll whose child 1 holds
         // the category entries, because playCategoryAnim indexes into it.
-        Transform scroll = m_statusDlg.transform.GetChild(0).GetChild(0).GetChild(0).transform;
+        Transform scroll = m_statusDlg.transform.GetChild(0).GetChild(0).GetChild(0);
 
         AnimationClip clip = new AnimationClip();
         clip.legacy = true;
@@ -266,7 +266,7 @@ public class MainPanelController : MonoBehaviour
         m_statusDlg.SetActive(true);
         // This walks the category panel's hierarchy, whereas OnClickStatusBtn walks the status
         // panel's. Both must lead to a scroll with category entries at child 1.
-        Transform scroll = m_categoryDlg.transform.GetChild(0).GetChild(0).GetChild(0).transform;
+        Transform scroll = m_categoryDlg.transform.GetChild(0).GetChild(0).GetChild(0);
 
         AnimationClip clip = new AnimationClip();
         clip.legacy = true;

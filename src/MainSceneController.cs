@@ -103,7 +103,7 @@ public class MainSceneController : MonoBehaviour
 			tmpPanel = Resources.Load<GameObject>("Prefabs/MainPanel_es");
 		}
 
-		GameObject instance = Instantiate(tmpPanel) as GameObject;
+		GameObject instance = Instantiate(tmpPanel);
 		instance.transform.SetParent(m_canvas.transform);
 		instance.transform.localScale = new Vector3(1,1,1);
 		instance.transform.localPosition = new Vector3(0, 0, 0);

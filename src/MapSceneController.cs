@@ -184,7 +184,7 @@ public class MapSceneController : MonoBehaviour
     public float getPercentage()
     {
         // With 7 levels done this gives 7 / 30, about 0.233, shown as 23%.
-        return (float)GameData.currentLevel[GameData.m_currentCatagoryIndex] / (float)30;
+        return (float)GameData.currentLevel[GameData.m_currentCatagoryIndex] / 30f;
     }
 
     public void OnClickOptionButton()

@@ -174,7 +174,7 @@ public class MenuPanelController : MonoBehaviour
 	// Set Button Name
 	void SetButtonName(){
 		
-		Transform contentContainer = transform.GetChild(0).transform;
+		Transform contentContainer = transform.GetChild(0);
 		
 		// Home
 		contentContainer.GetChild(0).GetChild(1).GetComponent<Text>().text = LanguageHandler.language.home_menu;
@@ -381,10 +381,9 @@ public class MenuPanelController : MonoBehaviour
 		for(int i = 0 ; i < 3 ; i++){
 			children[i] = transform.GetChild(i).gameObject;
 
-			int dirct = 1;
 			// Mode 0 slides each top-level child 1000 units to the right over 0.2 s after a 0.2 s
 			// hold, so it ends by 0.4 s, when ActiveSelfFalse runs.
-			MoveAnimation(children[i], 0.2f, dirct, 0);
+			MoveAnimation(children[i], 0.2f, 1, 0);
 		}
 		// Must not be shorter than the slide-out, which ends at 0.4 s.
 		Invoke("ActiveSelfFalse", 0.4f);
@@ -426,18 +425,16 @@ public class MenuPanelController : MonoBehaviour
 			
 			anchorPos_Y -= anchorterm_Y;
 			
-			int dirct = 1;
 			// Each row waits 0.035 s longer than the one above, so the rows cascade in: row 0 at
 			// 0.2 s, row 4 at 0.34 s.
-			MoveAnimation(menuList[i], 0.2f+i*0.035f, dirct, 1);
+			MoveAnimation(menuList[i], 0.2f+i*0.035f, 1, 1);
 		}
 		
 		GameObject actionBar = shadow.transform.GetChild(0).gameObject;
 		actionBar.GetComponent<RectTransform>().offsetMax = Vector2.zero;
 		actionBar.GetComponent<RectTransform>().offsetMin = Vector2.zero;
 		
-		int dirct1 = 1;
-		MoveAnimation(actionBar, 0.3f, dirct1, 1);
+		MoveAnimation(actionBar, 0.3f, 1, 1);
 		
 		GameObject[] barBtn = new GameObject[3];
 		for(int i = 0 ; i < 3 ; i++){
@@ -446,16 +443,14 @@ public class MenuPanelController : MonoBehaviour
 			barBtn[i].GetComponent<RectTransform>().offsetMax = Vector2.zero;
 			barBtn[i].GetComponent<RectTransform>().offsetMin = Vector2.zero;
 			
-			int dirct2 = 1;
-			MoveAnimation(barBtn[i], 0.2f+i*0.15f, dirct2, 1);
+			MoveAnimation(barBtn[i], 0.2f+i*0.15f, 1, 1);
 		}
 		
-		int dirct3 = 1;
 		// The panel's three roots also get a sliding clip; each object is skipped while it still
 		// holds an Animation component.
-		MoveAnimation(shadow, 0f, dirct3, 1);
-		MoveAnimation(btnContainer, 0f, dirct3, 1);
-		MoveAnimation(contents, 0f, dirct3, 1);
+		MoveAnimation(shadow, 0f, 1, 1);
+		MoveAnimation(btnContainer, 0f, 1, 1);
+		MoveAnimation(contents, 0f, 1, 1);
 		
 		// Must stay at least as long as the last slide-in, or the menu reports idle while it is
 		// still moving.

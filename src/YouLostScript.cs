@@ -226,7 +226,6 @@ public class YouLostScript : MonoBehaviour {
 
 		if(m_LevelExp > Old_LevelExp)
 		{
-			float img1 =( Old_LevelExp % 6)/6f;
 			m_level0 = Old_LevelExp /6;
 			m_level1 = m_LevelExp/6;
 		}
