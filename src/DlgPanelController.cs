@@ -122,9 +122,9 @@ public class DlgPanelController : MonoBehaviour {
     {
         for (int i = 0; i < sprite_data.Length; i++)
         {
-            string tempName = sprite_data[i].name + ".png";
+            string sprite_name = sprite_data[i].name + ".png";
             
-            if (tempName == name)
+            if (sprite_name == name)
             {
                 return sprite_data[i];
             }

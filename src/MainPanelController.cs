@@ -39,14 +39,14 @@ public class MainPanelController : MonoBehaviour
         // Child 1 of the scroll content holds one entry per category, in the same order as
         // GameData.m_catagories. It needs at least that many children, or GetChild throws.
         Transform scroll = m_categoryDlg.transform.Find("Panel").Find("Panel_Scroll").GetComponent<ScrollRect>().content;
-        Transform tmpPanel = scroll.GetChild(1);
+        Transform categoryPanel = scroll.GetChild(1);
 
         if (m_FindOpponentDlg != null)
             m_FindOpponentDlg.SetActive(false);
         // Only the captions are set here. The status string is read but not applied to the entry.
         for (int i = 0; i < GameData.m_catagories.Length; i++)
         {
-            tmpPanel.GetChild(i).GetChild(0).GetComponent<Text>().text = GameData.m_catagories[i]["category"].ToString();
+            categoryPanel.GetChild(i).GetChild(0).GetComponent<Text>().text = GameData.m_catagories[i]["category"].ToString();
             string str = GameData.m_catagories[i]["status"].ToString();
         }
         Transform statusScroll = m_statusDlg.transform.Find("Panel").Find("Panel_Scroll").GetComponent<ScrollRect>().content;

@@ -93,17 +93,17 @@ public class MainSceneController : MonoBehaviour
 
 		m_panelMode = mode.Game;
 	
-		GameObject tmpPanel;
+		GameObject panelPrefab;
 		// Any language other than "eng" falls back to the Spanish panel prefab.
 		if(GameData.languageName =="eng"){
-			tmpPanel = Resources.Load<GameObject>("Prefabs/MainPanel_eng");
+			panelPrefab = Resources.Load<GameObject>("Prefabs/MainPanel_eng");
 
 		}
 		else{
-			tmpPanel = Resources.Load<GameObject>("Prefabs/MainPanel_es");
+			panelPrefab = Resources.Load<GameObject>("Prefabs/MainPanel_es");
 		}
 
-		GameObject instance = Instantiate(tmpPanel);
+		GameObject instance = Instantiate(panelPrefab);
 		instance.transform.SetParent(m_canvas.transform);
 		instance.transform.localScale = new Vector3(1,1,1);
 		instance.transform.localPosition = new Vector3(0, 0, 0);

@@ -172,8 +172,8 @@ public class MapSceneController : MonoBehaviour
         Debug.Log("chk=>"+name);
         for (int i = 0; i < sprite_data.Length; i++)
         {
-            string name_1=sprite_data[i].name + "_small.png";
-            if (name_1==name)
+            string sprite_name=sprite_data[i].name + "_small.png";
+            if (sprite_name==name)
             {
                 return sprite_data[i];
             }

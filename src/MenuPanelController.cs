@@ -466,7 +466,7 @@ public class MenuPanelController : MonoBehaviour
 	private float m_AnimTime = 0;
 	
 	// Animation Function
-	private void MoveAnimation(GameObject m_Obj, float delta, int dirct, int A_mode) {
+	private void MoveAnimation(GameObject m_Obj, float delta, int direction, int A_mode) {
 		
 		// An object that still carries an Animation from an earlier call is skipped, so a reopen
 		// within delta + 0.3 s does not animate it.
@@ -483,7 +483,7 @@ public class MenuPanelController : MonoBehaviour
 		if (m_Obj == null)
 			return;
 		
-		Vector3 tmp = m_Obj.GetComponent<RectTransform>().localPosition;
+		Vector3 pos = m_Obj.GetComponent<RectTransform>().localPosition;
 		
 		float startPos_X, endPos_X;
 		int getOut = 1000;
@@ -491,14 +491,14 @@ public class MenuPanelController : MonoBehaviour
 		
 		// show Start
 		if(A_mode == 1){
-			// Mode 1 starts 1000 units to the right (dirct 1) and slides back to the current x;
+			// Mode 1 starts 1000 units to the right (direction 1) and slides back to the current x;
 			// mode 0 slides outward from it.
-			startPos_X = getOut*dirct + tmp.x;
-			endPos_X = tmp.x;
+			startPos_X = getOut*direction + pos.x;
+			endPos_X = pos.x;
 		}// show End
 		else{
-			startPos_X = tmp.x;
-			endPos_X = getOut*dirct + tmp.x;
+			startPos_X = pos.x;
+			endPos_X = getOut*direction + pos.x;
 		}
 		
 		AnimationClip clip_X = new AnimationClip();
@@ -513,9 +513,9 @@ public class MenuPanelController : MonoBehaviour
 		clip_X.SetCurve("", typeof(Transform), "localPosition.x", curve_X);
 			
 		Keyframe[] keys = new Keyframe[3];
-		keys[0] = new Keyframe(0f, tmp.y);
-		keys[1] = new Keyframe(delta, tmp.y);
-		keys[2] = new Keyframe(delta + 0.2f, tmp.y);
+		keys[0] = new Keyframe(0f, pos.y);
+		keys[1] = new Keyframe(delta, pos.y);
+		keys[2] = new Keyframe(delta + 0.2f, pos.y);
 		
 		AnimationCurve curve = new AnimationCurve(keys);
 		clip_X.SetCurve("", typeof(Transform), "localPosition.y", curve);
