@@ -68,7 +68,7 @@ public class MainSceneController : MonoBehaviour
         }
     }
 	public void OnClickRemoveAdsBtn(){
-		m_categoryLockDlg.SetActive(false);;
+		m_categoryLockDlg.SetActive(false);
 		m_removeAdsDlg.SetActive(true);
 		mainCamera.GetComponent<AudioSource>().clip = Resources.Load("sounds/WS_Popup_Appear") as AudioClip;
 		mainCamera.GetComponent<AudioSource>().Play();

@@ -389,7 +389,7 @@ public class MenuPanelController : MonoBehaviour
 		Invoke("ActiveSelfFalse", 0.4f);
 	}
 	
-	// Menuu Animation UP
+	// Menu Animation UP
 	private void MenuPanelAnimationUP(){
 		
 		// Cleared by WaitFor after 0.7 s, which outlasts the longest slide (bar button 2: 0.5 +

@@ -67,39 +67,39 @@ public class YouLostScript : MonoBehaviour {
 			if(elapsed <= fillWindow)
 			{
 
-				float img0 = m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount;
+				float fill = m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount;
 
 				// Each pass of the ring below the target level adds 0.01 fill per frame. Near-full
 				// (0.99) counts as a level-up and the ring restarts from empty.
 				if(m_level0 < m_level1)
 				{
-					img0 += 0.01f;
-					m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount = img0;
+					fill += 0.01f;
+					m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount = fill;
 
-					if(img0 >= 0.99f)
+					if(fill >= 0.99f)
 					{
 						// The post-increment shows the level being completed, then advances
 						// m_level0.
 						M_youlevel.GetComponent<Text>().text = (m_level0++).ToString();
 						m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount = 0f;
-						img0 = 0f;
+						fill = 0f;
 					}
 				}
 
 				// On the final level the ring stops just past the leftover fill of m_LevelExp % 6.
 				if(m_level0 >= m_level1)
 				{
-					img0 = m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount;
+					fill = m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount;
 
-					float img1 = (m_LevelExp % 6)/6f;
+					float targetFill = (m_LevelExp % 6)/6f;
 
-					if(img0 <= img1)
+					if(fill <= targetFill)
 					{
-						img0 += 0.01f;
-						m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount = img0;
+						fill += 0.01f;
+						m_proCircle_1.transform.GetChild(0).GetComponent<Image>().fillAmount = fill;
 					}
 
-					if(img0 > img1)
+					if(fill > targetFill)
 					{
 						rotTime = (m_LevelExp - Old_LevelExp)*fillWindow;
 						// This runs on every frame until ActiveRotationFlag clears CircleFillFlag;

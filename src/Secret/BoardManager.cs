@@ -974,7 +974,7 @@ namespace Secret
                 }
             }
 
-            // make board size baft
+            // make board size
             Vector2 sz = new Vector2(34 + 66 * m_columnCount, 34 + 66 * m_rowCount);
 
             transform.Find("Image").GetComponent<RectTransform>().sizeDelta = sz;
